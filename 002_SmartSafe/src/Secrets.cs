@@ -1,0 +1,195 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using BelmeDex.SmartIO;
+
+namespace SmartSafe
+{
+    public class Secrets
+    {
+        private static byte[] SIGNATURE = { 0xEF, 0xFE, 0xB, 0xEF, 0xFE };
+        private static byte VERSION = 1;
+        
+        private Encryption Encrypt;
+        
+        private Collection<Secret> secrets;
+
+        private string filename = "";
+        private string _name = "";
+
+        public string Name
+        {
+            get
+            {
+                return _name;
+            }
+            set
+            {
+                _name = value;
+            }
+        }
+
+        private int p = 1;
+
+        public delegate byte[] getPassword(string query);
+        
+        public Secrets()
+        {
+            secrets = new Collection<Secret>();
+        }
+
+        public Secret New()
+        {
+            Secret s = new Secret(p);
+            secrets.Add(s);
+            p++;
+            return s;
+        }
+
+        protected void Insert(string t, string c, string s, bool v)
+        {
+            Secret x = new Secret(p, t, c, s, v);
+            
+            secrets.Add(x);
+            p += 1;
+        }
+
+        public Secret Get(int id)
+        {
+            foreach (Secret s in secrets)
+            {
+                if (s.ID == id) return s;
+            }
+            return null;
+        }
+
+        public void Delete(int id)
+        {
+            foreach (Secret s in secrets)
+            {
+                if (s.ID == id)
+                {
+                    secrets.Remove(s);
+                    return;
+                }
+            }
+            throw(new Exception("Nothing deleted"));
+        }
+
+        public Collection<Secret> getAll()
+        {
+            return secrets;
+        }
+
+        public void LoadDatabase(string filename, getPassword getPassword)
+        {
+            this.filename = filename;
+
+            if (!File.Exists(filename)) throw (new Exception("File does not exist"));
+
+            secrets.Clear();
+            p = 1;
+
+            Stream SafeStream = File.OpenRead(filename);
+            SmartIO IO = new SmartIO(SafeStream);
+
+            byte[] FileSignature = IO.ReadByteArray(SIGNATURE.Length);
+            for (int i = 0; i < SIGNATURE.Length; i++)
+            {
+                if (SIGNATURE[i] != FileSignature[i]) throw (new IncorrectSignatureException());
+            }
+
+            byte FileVersion = IO.ReadByte();
+            if (FileVersion != VERSION) throw (new IncorrectVersionException());
+
+            _name = IO.ReadString();
+
+            byte[] EncryptedSIGNATURE = IO.ReadByteArray(); ;
+            byte[] passwd = getPassword(String.Format("Database name: {0}. Please enter the master password.", _name));
+            if (passwd == null) Environment.Exit(1);
+
+            Encrypt = new Encryption(passwd, passwd);
+            byte[] DecryptedSIGNATURE = Encrypt.DecryptToByteArray(EncryptedSIGNATURE);
+
+            for (int i = 0; i < SIGNATURE.Length; i++)
+            {
+                if (SIGNATURE[i] != DecryptedSIGNATURE[i]) throw (new WrongPasswordException());
+            }
+
+            while (SafeStream.Position < SafeStream.Length)
+            {
+                Secret test = New();
+                test.Title = Encrypt.Decrypt(IO.ReadByteArray());
+                test.Category = Encrypt.Decrypt(IO.ReadByteArray());
+                test.Visible = (IO.ReadByte() == 1);
+                test.SecretString = Encrypt.Decrypt(IO.ReadByteArray());
+            }
+
+            SafeStream.Close();
+        }
+
+        public void SaveDatabase()
+        {
+            File.Delete(filename);
+
+            Stream SafeStream = File.OpenWrite(filename);
+            SmartIO IO = new SmartIO(SafeStream);
+
+            IO.Write(SIGNATURE);
+            IO.Write(VERSION);
+            IO.Write(_name);
+
+            byte[] SIG = Encrypt.Encrypt(SIGNATURE);
+            IO.Write(SIG, (short)SIG.Length);
+
+            foreach (Secret s in secrets)
+            {
+                byte[] strings = Encrypt.Encrypt(s.Title);
+                IO.Write(strings,(short)strings.Length);
+                strings = Encrypt.Encrypt(s.Category);
+                IO.Write(strings, (short)strings.Length);
+                IO.Write( (byte)(s.Visible?1:0));
+                strings = Encrypt.Encrypt(s.SecretString);
+                IO.Write(strings, (short)strings.Length);
+            }
+
+            SafeStream.Close();
+        }
+
+        public void setPassword(byte[] o, byte[] n)
+        {
+            if ((o.Length != 16) || (n.Length != 16)) throw (new Exception("Old and new passwords must be byte[16]"));
+            for (int i = 0; i < o.Length; i++)
+            {
+                if (!Encrypt.MatchKey(o)) throw new WrongPasswordException();
+            }
+            Encrypt = new Encryption(n, n);
+            SaveDatabase();
+        }
+
+        public static void CreateNewDatabase(string filename, string name, byte[] passwd)
+        {
+            if (File.Exists(filename)) throw (new Exception("File already exists"));
+            if (passwd.Length != 16) throw (new Exception("Password length is incorrect (should be byte[16])"));
+
+            Stream SafeStream = File.OpenWrite(filename);
+            SmartIO IO = new SmartIO(SafeStream);
+
+            Encryption Encrypt = new Encryption(passwd, passwd);
+
+            IO.Write(SIGNATURE);
+            IO.Write(VERSION);
+            IO.Write(name);
+            byte[] SIG = Encrypt.Encrypt(SIGNATURE);
+            IO.Write(SIG, (short)SIG.Length);
+
+            SafeStream.Close();
+
+            
+        }
+    }
+
+    public class IncorrectSignatureException : Exception { public IncorrectSignatureException() { } }
+    public class IncorrectVersionException : Exception { public IncorrectVersionException() { } }
+    public class WrongPasswordException : Exception { public WrongPasswordException() { } }
+}
