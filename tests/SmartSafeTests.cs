@@ -53,6 +53,10 @@ namespace SmartSafe.Tests
             Assert.Equal(2, loaded.Count);
             Assert.Equal(new object[] { "Mail", "Web", "pä55", true }, new object[] { loaded[0].Title, loaded[0].Category, loaded[0].SecretString, loaded[0].Visible });
             Assert.False(loaded[1].Visible);
+
+            mail.SecretString = new string('x', 40000);
+            Assert.Throws<ArgumentOutOfRangeException>(() => secrets.SaveDatabase());
+            Assert.Equal(2, Open(file, Key).getAll().Count);
         }
 
         [Fact]

@@ -90,49 +90,49 @@ namespace SmartSafe
             secrets.Clear();
             p = 1;
 
-            Stream SafeStream = File.OpenRead(filename);
-            SmartIO IO = new SmartIO(SafeStream);
-
-            byte[] FileSignature = IO.ReadByteArray(SIGNATURE.Length);
-            for (int i = 0; i < SIGNATURE.Length; i++)
+            using (Stream SafeStream = File.OpenRead(filename))
             {
-                if (SIGNATURE[i] != FileSignature[i]) throw (new IncorrectSignatureException());
+                SmartIO IO = new SmartIO(SafeStream);
+
+                byte[] FileSignature = IO.ReadByteArray(SIGNATURE.Length);
+                for (int i = 0; i < SIGNATURE.Length; i++)
+                {
+                    if (SIGNATURE[i] != FileSignature[i]) throw (new IncorrectSignatureException());
+                }
+
+                byte FileVersion = IO.ReadByte();
+                if (FileVersion != VERSION) throw (new IncorrectVersionException());
+
+                _name = IO.ReadString();
+
+                byte[] EncryptedSIGNATURE = IO.ReadByteArray(); ;
+                byte[] passwd = getPassword(String.Format("Database name: {0}. Please enter the master password.", _name));
+                if (passwd == null) Environment.Exit(1);
+
+                Encrypt = new Encryption(passwd, passwd);
+                byte[] DecryptedSIGNATURE = Encrypt.DecryptToByteArray(EncryptedSIGNATURE);
+
+                for (int i = 0; i < SIGNATURE.Length; i++)
+                {
+                    if (SIGNATURE[i] != DecryptedSIGNATURE[i]) throw (new WrongPasswordException());
+                }
+
+                while (SafeStream.Position < SafeStream.Length)
+                {
+                    Secret test = New();
+                    test.Title = Encrypt.Decrypt(IO.ReadByteArray());
+                    test.Category = Encrypt.Decrypt(IO.ReadByteArray());
+                    test.Visible = (IO.ReadByte() == 1);
+                    test.SecretString = Encrypt.Decrypt(IO.ReadByteArray());
+                }
+
+                SafeStream.Close();
             }
-
-            byte FileVersion = IO.ReadByte();
-            if (FileVersion != VERSION) throw (new IncorrectVersionException());
-
-            _name = IO.ReadString();
-
-            byte[] EncryptedSIGNATURE = IO.ReadByteArray(); ;
-            byte[] passwd = getPassword(String.Format("Database name: {0}. Please enter the master password.", _name));
-            if (passwd == null) Environment.Exit(1);
-
-            Encrypt = new Encryption(passwd, passwd);
-            byte[] DecryptedSIGNATURE = Encrypt.DecryptToByteArray(EncryptedSIGNATURE);
-
-            for (int i = 0; i < SIGNATURE.Length; i++)
-            {
-                if (SIGNATURE[i] != DecryptedSIGNATURE[i]) throw (new WrongPasswordException());
-            }
-
-            while (SafeStream.Position < SafeStream.Length)
-            {
-                Secret test = New();
-                test.Title = Encrypt.Decrypt(IO.ReadByteArray());
-                test.Category = Encrypt.Decrypt(IO.ReadByteArray());
-                test.Visible = (IO.ReadByte() == 1);
-                test.SecretString = Encrypt.Decrypt(IO.ReadByteArray());
-            }
-
-            SafeStream.Close();
         }
 
         public void SaveDatabase()
         {
-            File.Delete(filename);
-
-            Stream SafeStream = File.OpenWrite(filename);
+            MemoryStream SafeStream = new MemoryStream();
             SmartIO IO = new SmartIO(SafeStream);
 
             IO.Write(SIGNATURE);
@@ -154,6 +154,8 @@ namespace SmartSafe
             }
 
             SafeStream.Close();
+            File.Delete(filename);
+            File.WriteAllBytes(filename, SafeStream.ToArray());
         }
 
         public void setPassword(byte[] o, byte[] n)
