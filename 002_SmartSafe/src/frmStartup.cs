@@ -71,6 +71,7 @@ namespace SmartSafe
         {
             frmNewDatabase dlg = new frmNewDatabase();
             dlg.ShowDialog();
+            dlg.Dispose();
         }
 
         private void btnRecent_Click(object sender, EventArgs e)
