@@ -87,16 +87,16 @@ namespace BelmeDex.SmartIO {
       return b;
     }
 
-    public byte[] ReadByteArray (int l) {
-      byte[] buffer = new byte[l];
+    public byte[] ReadByteArray (int length) {
+      byte[] buffer = new byte[length];
       stream.Read (buffer, 0, buffer.Length);
       return buffer;
     }
     
     public byte[] ReadByteArray () {
-      short l = ReadShort ();
-      byte[] buffer = new byte[l];
-      stream.Read (buffer, 0, l);
+      short length = ReadShort ();
+      byte[] buffer = new byte[length];
+      stream.Read (buffer, 0, length);
       return buffer;
     }
   }

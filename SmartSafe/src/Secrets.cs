@@ -10,7 +10,7 @@ namespace SmartSafe
         private static byte[] SIGNATURE = { 0xEF, 0xFE, 0xB, 0xEF, 0xFE };
         private static byte VERSION = 1;
         
-        private Encryption Encrypt;
+        private Encryption encryption;
         
         private Collection<Secret> secrets;
 
@@ -29,7 +29,7 @@ namespace SmartSafe
             }
         }
 
-        private int p = 1;
+        private int nextId = 1;
 
         public delegate byte[] getPassword(string query);
         
@@ -40,18 +40,18 @@ namespace SmartSafe
 
         public Secret New()
         {
-            Secret s = new Secret(p);
+            Secret s = new Secret(nextId);
             secrets.Add(s);
-            p++;
+            nextId++;
             return s;
         }
 
-        protected void Insert(string t, string c, string s, bool v)
+        protected void Insert(string title, string category, string secretString, bool visible)
         {
-            Secret x = new Secret(p, t, c, s, v);
+            Secret x = new Secret(nextId, title, category, secretString, visible);
             
             secrets.Add(x);
-            p += 1;
+            nextId += 1;
         }
 
         public Secret Get(int id)
@@ -88,7 +88,7 @@ namespace SmartSafe
             if (!File.Exists(filename)) throw (new Exception("File does not exist"));
 
             secrets.Clear();
-            p = 1;
+            nextId = 1;
 
             using (Stream SafeStream = File.OpenRead(filename))
             {
@@ -109,8 +109,8 @@ namespace SmartSafe
                 byte[] passwd = getPassword(String.Format("Database name: {0}. Please enter the master password.", _name));
                 if (passwd == null) Environment.Exit(1);
 
-                Encrypt = new Encryption(passwd, passwd);
-                byte[] DecryptedSIGNATURE = Encrypt.DecryptToByteArray(EncryptedSIGNATURE);
+                encryption = new Encryption(passwd, passwd);
+                byte[] DecryptedSIGNATURE = encryption.DecryptToByteArray(EncryptedSIGNATURE);
 
                 for (int i = 0; i < SIGNATURE.Length; i++)
                 {
@@ -119,11 +119,11 @@ namespace SmartSafe
 
                 while (SafeStream.Position < SafeStream.Length)
                 {
-                    Secret test = New();
-                    test.Title = Encrypt.Decrypt(IO.ReadByteArray());
-                    test.Category = Encrypt.Decrypt(IO.ReadByteArray());
-                    test.Visible = (IO.ReadByte() == 1);
-                    test.SecretString = Encrypt.Decrypt(IO.ReadByteArray());
+                    Secret secret = New();
+                    secret.Title = encryption.Decrypt(IO.ReadByteArray());
+                    secret.Category = encryption.Decrypt(IO.ReadByteArray());
+                    secret.Visible = (IO.ReadByte() == 1);
+                    secret.SecretString = encryption.Decrypt(IO.ReadByteArray());
                 }
 
                 SafeStream.Close();
@@ -139,18 +139,18 @@ namespace SmartSafe
             IO.Write(VERSION);
             IO.Write(_name);
 
-            byte[] SIG = Encrypt.Encrypt(SIGNATURE);
+            byte[] SIG = encryption.Encrypt(SIGNATURE);
             IO.Write(SIG, (short)SIG.Length);
 
             foreach (Secret s in secrets)
             {
-                byte[] strings = Encrypt.Encrypt(s.Title);
-                IO.Write(strings,(short)strings.Length);
-                strings = Encrypt.Encrypt(s.Category);
-                IO.Write(strings, (short)strings.Length);
+                byte[] encrypted = encryption.Encrypt(s.Title);
+                IO.Write(encrypted, (short)encrypted.Length);
+                encrypted = encryption.Encrypt(s.Category);
+                IO.Write(encrypted, (short)encrypted.Length);
                 IO.Write( (byte)(s.Visible?1:0));
-                strings = Encrypt.Encrypt(s.SecretString);
-                IO.Write(strings, (short)strings.Length);
+                encrypted = encryption.Encrypt(s.SecretString);
+                IO.Write(encrypted, (short)encrypted.Length);
             }
 
             SafeStream.Close();
@@ -158,14 +158,14 @@ namespace SmartSafe
             File.WriteAllBytes(filename, SafeStream.ToArray());
         }
 
-        public void setPassword(byte[] o, byte[] n)
+        public void setPassword(byte[] oldPassword, byte[] newPassword)
         {
-            if ((o.Length != 16) || (n.Length != 16)) throw (new Exception("Old and new passwords must be byte[16]"));
-            for (int i = 0; i < o.Length; i++)
+            if ((oldPassword.Length != 16) || (newPassword.Length != 16)) throw (new Exception("Old and new passwords must be byte[16]"));
+            for (int i = 0; i < oldPassword.Length; i++)
             {
-                if (!Encrypt.MatchKey(o)) throw new WrongPasswordException();
+                if (!encryption.MatchKey(oldPassword)) throw new WrongPasswordException();
             }
-            Encrypt = new Encryption(n, n);
+            encryption = new Encryption(newPassword, newPassword);
             SaveDatabase();
         }
 
@@ -177,12 +177,12 @@ namespace SmartSafe
             Stream SafeStream = File.OpenWrite(filename);
             SmartIO IO = new SmartIO(SafeStream);
 
-            Encryption Encrypt = new Encryption(passwd, passwd);
+            Encryption encryption = new Encryption(passwd, passwd);
 
             IO.Write(SIGNATURE);
             IO.Write(VERSION);
             IO.Write(name);
-            byte[] SIG = Encrypt.Encrypt(SIGNATURE);
+            byte[] SIG = encryption.Encrypt(SIGNATURE);
             IO.Write(SIG, (short)SIG.Length);
 
             SafeStream.Close();

@@ -40,13 +40,13 @@ namespace SmartSafe
 
         private void btnPassword_Click(object sender, EventArgs e)
         {
-            byte[] o = frmPassword.Ask("Please enter the old master password.");
-            byte[] n = (o == null) ? null : frmPassword.Ask("Please enter the new master password.");
-            if (n == null) return;
+            byte[] oldPassword = frmPassword.Ask("Please enter the old master password.");
+            byte[] newPassword = (oldPassword == null) ? null : frmPassword.Ask("Please enter the new master password.");
+            if (newPassword == null) return;
 
             try
             {
-                secrets.setPassword(o, n);
+                secrets.setPassword(oldPassword, newPassword);
             }
             catch (WrongPasswordException)
             {
