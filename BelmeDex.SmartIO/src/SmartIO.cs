@@ -50,14 +50,14 @@ namespace BelmeDex.SmartIO {
     }
 
     public void Write (byte[] b) {
-      stream.Write (b, 0, (int)b.Length);
+      stream.Write (b, 0, b.Length);
     }
 
     public void Write (byte[] b, short length) {
       // Only the first length bytes of b are sent, after a two-byte prefix, so b must hold at
       // least that many.
       Write (length);
-      stream.Write (b, 0, (int)length);
+      stream.Write (b, 0, length);
     }
     
     public string ReadString () {
@@ -83,8 +83,7 @@ namespace BelmeDex.SmartIO {
     }
 
     public byte ReadByte () {
-      byte b = (byte)stream.ReadByte ();
-      return b;
+      return (byte)stream.ReadByte ();
     }
 
     public byte[] ReadByteArray (int length) {

@@ -48,9 +48,7 @@ namespace SmartSafe
 
         protected void Insert(string title, string category, string secretString, bool visible)
         {
-            Secret x = new Secret(nextId, title, category, secretString, visible);
-            
-            secrets.Add(x);
+            secrets.Add(new Secret(nextId, title, category, secretString, visible));
             nextId += 1;
         }
 
@@ -105,7 +103,7 @@ namespace SmartSafe
 
                 _name = IO.ReadString();
 
-                byte[] EncryptedSIGNATURE = IO.ReadByteArray(); ;
+                byte[] EncryptedSIGNATURE = IO.ReadByteArray();
                 byte[] passwd = getPassword(String.Format("Database name: {0}. Please enter the master password.", _name));
                 if (passwd == null) Environment.Exit(1);
 
@@ -125,8 +123,6 @@ namespace SmartSafe
                     secret.Visible = (IO.ReadByte() == 1);
                     secret.SecretString = encryption.Decrypt(IO.ReadByteArray());
                 }
-
-                SafeStream.Close();
             }
         }
 
@@ -161,10 +157,7 @@ namespace SmartSafe
         public void setPassword(byte[] oldPassword, byte[] newPassword)
         {
             if ((oldPassword.Length != 16) || (newPassword.Length != 16)) throw (new Exception("Old and new passwords must be byte[16]"));
-            for (int i = 0; i < oldPassword.Length; i++)
-            {
-                if (!encryption.MatchKey(oldPassword)) throw new WrongPasswordException();
-            }
+            if (!encryption.MatchKey(oldPassword)) throw new WrongPasswordException();
             encryption = new Encryption(newPassword, newPassword);
             SaveDatabase();
         }

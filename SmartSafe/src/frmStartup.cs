@@ -36,8 +36,7 @@ namespace SmartSafe
 
         private void lnkLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string target = "http://belmedex.example/";
-            System.Diagnostics.Process.Start(target);
+            System.Diagnostics.Process.Start("http://belmedex.example/");
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -47,9 +46,7 @@ namespace SmartSafe
 
         private void btnOpen_Click(object sender, EventArgs e)
         {
-            DialogResult result = dlgOpen.ShowDialog();
-
-            if (result == DialogResult.OK)
+            if (dlgOpen.ShowDialog() == DialogResult.OK)
             {
                 _filename = dlgOpen.FileName;
 
